@@ -91,7 +91,7 @@ internal partial class Module1
         }
 
         Reg01Val = Reg01Val & 207u;
-        Reg01Val = (uint)(code << 5) | Reg01Val;
+        Reg01Val = (uint)(code << 4) | Reg01Val;
         byte[] data = new byte[1];
         data[0] = (byte)Reg01Val;
         return WriteReg(107, 1, data);
@@ -179,11 +179,11 @@ internal partial class Module1
         }
 
         int code = (vreg - 3504) / 16;
-        Reg03Val = Reg03Val & 3u;
-        Reg03Val = (uint)(code << 2) | Reg03Val;
+        Reg04Val = Reg04Val & 3u;
+        Reg04Val = (uint)(code << 2) | Reg04Val;
         byte[] data = new byte[1];
-        data[0] = (byte)Reg03Val;
-        return WriteReg(107, 3, data);
+        data[0] = (byte)Reg04Val;
+        return WriteReg(107, 4, data);
     }
 
     internal static int bqSetBATLOWV(int setting)
@@ -193,11 +193,11 @@ internal partial class Module1
             return -1;
         }
 
-        Reg02Val = Reg02Val & 253u;
-        Reg02Val = (uint)(setting << 1) | Reg02Val;
+        Reg04Val = Reg04Val & 253u;
+        Reg04Val = (uint)(setting << 1) | Reg04Val;
         byte[] data = new byte[1];
-        data[0] = (byte)Reg02Val;
-        return WriteReg(107, 2, data);
+        data[0] = (byte)Reg04Val;
+        return WriteReg(107, 4, data);
     }
 
     internal static int bqSetRECHRG(int setting)
@@ -207,11 +207,11 @@ internal partial class Module1
             return -1;
         }
 
-        Reg02Val = Reg02Val & 254u;
-        Reg02Val = (uint)setting | Reg02Val;
+        Reg04Val = Reg04Val & 254u;
+        Reg04Val = (uint)setting | Reg04Val;
         byte[] data = new byte[1];
-        data[0] = (byte)Reg02Val;
-        return WriteReg(107, 2, data);
+        data[0] = (byte)Reg04Val;
+        return WriteReg(107, 4, data);
     }
 
     internal static int bqEnTERM(int enable)
