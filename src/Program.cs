@@ -36,11 +36,12 @@ internal partial class Module1
                 continue;
             }
 
-            object[] arguments = Arguments(method.GetParameters(), words);
+            global::System.Reflection.ParameterInfo[] parameters = method.GetParameters();
+            object[] arguments = Arguments(parameters, words);
             if (arguments == null)
             {
                 string usage = words[0];
-                foreach (global::System.Reflection.ParameterInfo parameter in method.GetParameters())
+                foreach (global::System.Reflection.ParameterInfo parameter in parameters)
                 {
                     usage += " " + parameter.Name;
                 }
