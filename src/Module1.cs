@@ -7,7 +7,7 @@ internal partial class Module1
             adapters.Discover();
             adapters.Set_Bus_Speed(AdapterUsed, default(global::TIDP.SAA.SMBusAdapter.BusSpeed));
             global::TIDP.SAA.IReadBlockResult result = adapters.I2C_Read(AdapterUsed, (byte)addr, (byte)reg, bytes2read);
-            return global::System.Convert.ToByte(result.Bytes[0]);
+            return result.Bytes[0];
         }
     }
 
